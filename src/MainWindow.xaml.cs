@@ -480,12 +480,20 @@ namespace PromptLumina
         {
             if (File.Exists(FavoritesPath))
             {
-                string json = File.ReadAllText(FavoritesPath);
+                // A file holding JSON null, or one that is damaged or unreadable, yields an empty
+                // set.
+                try
+                {
+                    string json = File.ReadAllText(FavoritesPath);
 
-                // A file holding JSON null yields an empty set; malformed JSON throws here.
-                favoriteList =
-                    JsonSerializer.Deserialize<HashSet<string>>(json)
-                    ?? new HashSet<string>();
+                    favoriteList =
+                        JsonSerializer.Deserialize<HashSet<string>>(json)
+                        ?? new HashSet<string>();
+                }
+                catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or JsonException)
+                {
+                    favoriteList = new HashSet<string>();
+                }
             }
 
             FavoriteConverter.Favorites = favoriteList;
@@ -522,7 +530,17 @@ namespace PromptLumina
 
                 installedPacks.Add(packId);
 
-                List<PromptItem>? loadedItems = LoadPromptItems(file);
+                List<PromptItem>? loadedItems;
+
+                try
+                {
+                    loadedItems = LoadPromptItems(file);
+                }
+                catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or JsonException)
+                {
+                    // An unreadable or malformed file is skipped like one with an unknown root.
+                    continue;
+                }
 
                 if (loadedItems == null)
                 {
