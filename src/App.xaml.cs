@@ -26,9 +26,9 @@ namespace PromptLumina
 
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var finName = values[0]?.ToString() ?? "";
+            var title = values[0]?.ToString() ?? "";
             // A null Favorites set, a null value or an empty name all yield the empty star.
-            if (Favorites != null && !string.IsNullOrEmpty(finName) && Favorites.Contains(finName))
+            if (Favorites != null && !string.IsNullOrEmpty(title) && Favorites.Contains(title))
                 return "★";
             return "☆";
         }
