@@ -172,7 +172,7 @@ namespace PromptLumina
                 }
             }
 
-            button.Background = new SolidColorBrush(Color.FromRgb(0, 0, 128));
+            button.Background = new SolidColorBrush(Colors.Navy);
         }
 
         private void StartApp_Click(object sender, RoutedEventArgs e)
